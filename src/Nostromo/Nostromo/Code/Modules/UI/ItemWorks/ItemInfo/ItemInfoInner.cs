@@ -171,7 +171,7 @@ namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo
            
             // Prepare Actions button
             var showItemActionsButton = false;
-            if (mode == ItemInfoModes.Full)
+            if (mode == ItemInfoModes.NORMAL)
             {
                 if (itemModel.CheckTag(ItemTags.Custom))
                 {
@@ -543,7 +543,7 @@ namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo
             bindings.ExpiryTextBackground.SetActive(entries.FindIndex(o => o == bindings.ExpiryTextGroup) % 2 == 0);
             if (bindings.RuneRoot)
             {
-                bindings.RuneRoot.SetActive(entries.FindIndex(o => o == bindings.RuneRoot) % 2 == 0);
+                bindings.RuneRootBackground.SetActive(entries.FindIndex(o => o == bindings.RuneRoot) % 2 == 0);
             }
             bindings.SocketsGroupBackground.SetActive(entries.FindIndex(o => o == bindings.SocketsGroup) % 2 == 0);
 

@@ -1,0 +1,9 @@
+namespace Nostromo.Code.Common.Data.Item
+{
+    public interface IItemBrief
+    {
+        string ArticuleColor { get; }
+        string Text { get; }
+        long ArticuleId { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Nostromo.Code.Common.EnumsAndConstants.Item
+{
+    public enum ItemTags
+    {
+        Custom,
+        Tradeable,
+        TemporaryTradable,
+        Equipped
+    }
+}

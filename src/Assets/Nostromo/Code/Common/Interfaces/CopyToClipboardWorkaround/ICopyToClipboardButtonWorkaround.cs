@@ -1,0 +1,9 @@
+using System;
+
+namespace Nostromo.Code.Common.Interfaces.CopyToClipboardWorkaround
+{
+    public interface ICopyToClipboardButtonWorkaround
+    {
+        void Setup(Func<string> textProvider);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Nostromo.Code.Common.Interfaces
+{
+    public interface IMainHostNameProvider
+    {
+        string GetMainHostUrl();
+    }
+}

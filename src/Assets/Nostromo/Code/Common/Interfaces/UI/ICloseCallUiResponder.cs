@@ -1,0 +1,7 @@
+namespace Nostromo.Code.Common.Interfaces.UI
+{
+    public interface ICloseCallUiResponder
+    {
+        void RespondToCloseCall();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Nostromo.Code.Common.Interfaces.UI.ItemWorks
+{
+    public interface IItemPathsProvider
+    {
+        string GetPathToImagesDirectory();
+        string GetPathToBackgroundsDirectory();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Nostromo.Code.Common.Interfaces.UI.ItemWorks.Item
+{
+    public interface IItemModelProvider
+    {
+        IItemModel GetItemModel();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Nostromo.Code.Common.Interfaces.UI.MessageDisplay
+{
+    public interface IMessageDisplay
+    {
+        void ShowMessage(string message);
+    }
+}

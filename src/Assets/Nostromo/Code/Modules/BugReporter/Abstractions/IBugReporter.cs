@@ -1,0 +1,7 @@
+namespace Nostromo.Code.Modules.BugReporter.Abstractions
+{
+    public interface IBugReporter
+    {
+        void SendSilentBugReport(string title, string description, bool isCritical);
+    }
+}

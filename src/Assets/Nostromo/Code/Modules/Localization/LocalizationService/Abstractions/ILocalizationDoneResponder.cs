@@ -1,0 +1,7 @@
+namespace Nostromo.Code.Modules.Localization.LocalizationService.Abstractions
+{
+    public interface ILocalizationDoneResponder
+    {
+        void OnLocalizationDone();
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Nostromo.Code.Modules.Localization.LocalizationService.Abstractions
+{
+    public interface ILocalizationService
+    {
+        string LocalizeText(string text);
+        string LocalizeTimeSpanAbbreviated(TimeSpan timeSpan);
+        string LocalizeTimeSpanToTwoComponentsAbbreviated(TimeSpan timeSpan);
+    }
+}

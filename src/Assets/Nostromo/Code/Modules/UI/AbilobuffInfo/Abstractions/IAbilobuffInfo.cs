@@ -1,0 +1,7 @@
+namespace Nostromo.Code.Modules.UI.AbilobuffInfo.Abstractions
+{
+    public interface IAbilobuffInfo
+    {
+        void ShowAbilityInfo(long abilityId);
+    }
+}

@@ -1,0 +1,8 @@
+namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo.Abstractions
+{
+    public enum ItemInfoModes
+    {
+        USE,
+        NORMAL
+    }
+}

@@ -1,0 +1,8 @@
+namespace Nostromo.Code.Modules.UI.Management.Abstractions
+{
+    public enum Uis
+    {
+        ITEMWORKS_ITEMINFO,
+        ITEMWORKS_ITEMBLOCK
+    }
+}
