@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Nostromo.Code.Common.Interfaces.UI.ItemWorks;
-using Nostromo.Code.Common.Interfaces.UI.ItemWorks.Item;
 using Nostromo.Code.Modules.UI.ItemWorks.Item;
 using TMPro;
 using UnityEngine;
@@ -99,7 +98,7 @@ internal class Game
     {
         Scene.Ask<IItemsInfoProvider>().FetchItemModelsForItemArticuleIds(new[] { long.Parse(articuleId) }, models =>
         {
-            ((IItem)Scene.Slot.GetComponent<ItemView>()).Model = models.First();
+            Scene.Slot.GetComponent<ItemView>().Model = models.First();
             then();
         });
     }

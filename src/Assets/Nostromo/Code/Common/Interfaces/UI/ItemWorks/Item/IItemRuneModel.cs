@@ -1,18 +1,8 @@
-using System;
-using UnityEngine;
-
 namespace Nostromo.Code.Common.Interfaces.UI.ItemWorks.Item
 {
-    public interface IItemRuneModel
+    // A rune is shown like a socket, linked by its own articule.
+    public interface IItemRuneModel : IItemSocketModel
     {
         long ArticuleId { get; }
-        Texture2D FrontTexture { get; set; }
-        Texture2D BackTexture { get; set; }
-        string FrontImageName { get; }
-        string BackImageName { get; }
-        string LabelText { get; }
-        int ExpiresIn { get; }
-        event Action OnFrontTextureChange;
-        event Action OnBackTextureChange;
     }
 }
