@@ -19,7 +19,6 @@ using Nostromo.Code.Modules.UI.ItemWorks.ItemInfo.Abstractions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Event = UnityEngine.Event;
 
 namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo
 {
@@ -34,7 +33,7 @@ namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo
         private ILocalizationService localizationService;
         private List<GameObject> thingsToDestroyOnClear;
         private ItemInfoRuneView runeView;
-        private bool isPerpared;
+        private bool isPrepared;
         private string levelMinMaxFormat;
         private string kitFormat;
         private string bnschrsFormat;
@@ -167,7 +166,7 @@ namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo
 
             // Prepare link to the clipboard
             bindings.CopyButton.GetComponent<ICopyToClipboardButtonWorkaround>().Setup(
-                () => $"<art|{itemModel.ArticuleId}|{itemModel.Title}|#{ColorUtility.ToHtmlStringRGB(itemModel.Color)}|{0}|{itemModel.Id}|{itemModel.UserId}>");
+                () => $"<art|{itemModel.ArticuleId}|{itemModel.Title}|#{ColorUtility.ToHtmlStringRGB(itemModel.Color)}|0|{itemModel.Id}|{itemModel.UserId}>");
            
             // Prepare Actions button
             var showItemActionsButton = false;
@@ -284,14 +283,13 @@ namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo
             {
                 foreach (var recipe in itemModel.Recipes)
                 {
-                    var unitOfItemName = Instantiate(bindings.ClickableItemPrefab, bindings.RecipesItemsContainer.transform);
-                    unitOfItemName.Setup(recipe);
-                    var recipe1 = recipe;
-                    unitOfItemName.OnTrigger += () =>
+                    var clickableItemName = Instantiate(bindings.ClickableItemPrefab, bindings.RecipesItemsContainer.transform);
+                    clickableItemName.Setup(recipe);
+                    clickableItemName.OnTrigger += () =>
                     {
-                        HandleAnotherItemTriggeredById(recipe1.ArticuleId);
+                        HandleAnotherItemTriggeredById(recipe.ArticuleId);
                     };
-                    thingsToDestroyOnClear.Add(unitOfItemName.gameObject);
+                    thingsToDestroyOnClear.Add(clickableItemName.gameObject);
                 }
             }
             
@@ -299,14 +297,13 @@ namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo
             {
                 foreach (var dismantler in itemModel.Dismantlers)
                 {
-                    var unitOfItemName = Instantiate(bindings.ClickableItemPrefab, bindings.DismantlersItemsContainer.transform);
-                    unitOfItemName.Setup(dismantler);
-                    var dismantler1 = dismantler;
-                    unitOfItemName.OnTrigger += () =>
+                    var clickableItemName = Instantiate(bindings.ClickableItemPrefab, bindings.DismantlersItemsContainer.transform);
+                    clickableItemName.Setup(dismantler);
+                    clickableItemName.OnTrigger += () =>
                     {
-                        HandleAnotherItemTriggeredById(dismantler1.ArticuleId);
+                        HandleAnotherItemTriggeredById(dismantler.ArticuleId);
                     };
-                    thingsToDestroyOnClear.Add(unitOfItemName.gameObject);
+                    thingsToDestroyOnClear.Add(clickableItemName.gameObject);
                 }
             }
         }
@@ -550,21 +547,21 @@ namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo
             bindings.RequirementStatsRoot.SetActive(false);
             if (itemModel.StatsList != null)
             {
-                GameObject parentTransform;
+                GameObject statsParent;
                 if (itemModel.IsRecipe)
                 {
                     bindings.RequirementStatsRoot.SetActive(true);
-                    parentTransform = bindings.RequirementStatsContainer;
+                    statsParent = bindings.RequirementStatsContainer;
                 }
                 else
                 {
-                    parentTransform = bindings.StatsContainer;
+                    statsParent = bindings.StatsContainer;
                 }
 
                 var count = entries.Count;
                 foreach (var statData in itemModel.StatsList)
                 {
-                    var prefab = Instantiate(bindings.StatBarPrefab, parentTransform.transform);
+                    var prefab = Instantiate(bindings.StatBarPrefab, statsParent.transform);
                     var prefabView = prefab.GetComponent<ItemInfoStatView>();
                     prefabView.SetBackgroundVisibility(count++ % 2 == 0);
                     prefabView.SetTexts(statData.Title, statData.Value);
@@ -606,9 +603,9 @@ namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo
                 bindings.ForbiddenReasonsGroup.SetActive(true);
                 foreach (var text in itemModel.ForbiddenReasonsList)
                 {
-                    var viewModel = Instantiate(bindings.ForbiddenReasonPrefab, bindings.ForbiddenReasonsGroup.transform, false);
-                    viewModel.SetText(text);
-                    thingsToDestroyOnClear.Add(viewModel.gameObject);
+                    var reasonView = Instantiate(bindings.ForbiddenReasonPrefab, bindings.ForbiddenReasonsGroup.transform, false);
+                    reasonView.SetText(text);
+                    thingsToDestroyOnClear.Add(reasonView.gameObject);
                 }
             }
             else
@@ -652,11 +649,11 @@ namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo
                 for (int i = 0; i < itemModel.RecipeInfo.IngredientsList.Count; i++)
                 {
                     var ingredientData = itemModel.RecipeInfo.IngredientsList[i];
-                    var inredientView = Instantiate(bindings.IngredientPrefab, bindings.IngredientsContainer.transform);
-                    inredientView.SetBackgroundVisibility(i % 2 == 0);
-                    inredientView.Setup(ingredientData.Color, ingredientData.Text, ingredientData.Cnt);
-                    inredientView.OnTrigger += () => HandleAnotherItemTriggeredById(ingredientData.ArticuleId);
-                    thingsToDestroyOnClear.Add(inredientView.gameObject);
+                    var ingredientView = Instantiate(bindings.IngredientPrefab, bindings.IngredientsContainer.transform);
+                    ingredientView.SetBackgroundVisibility(i % 2 == 0);
+                    ingredientView.Setup(ingredientData.Color, ingredientData.Text, ingredientData.Cnt);
+                    ingredientView.OnTrigger += () => HandleAnotherItemTriggeredById(ingredientData.ArticuleId);
+                    thingsToDestroyOnClear.Add(ingredientView.gameObject);
                 }
             }
             else
