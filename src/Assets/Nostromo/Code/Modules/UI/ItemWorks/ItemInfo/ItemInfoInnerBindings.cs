@@ -161,7 +161,7 @@ namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo
 		internal Button BnschrsButton => bnschrsButton;
 		internal GameObject ArmbnschrsTextGroup => armbnschrsTextGroup;
 		internal TextMeshProUGUI ArmbnschrsTextField => armbnschrsTextField;
-        internal GameObject ArmbnschrTextBackground => armbnschrsTextBackground;
+        internal GameObject ArmbnschrsTextBackground => armbnschrsTextBackground;
         internal GameObject ExpiryTextGroup => expiryTextGroup;
 		internal TextMeshProUGUI ExpiryTextField => expiryTextField;
 		internal GameObject ExpiryTextBackground => expiryTextBackground;

@@ -1,10 +1,11 @@
+using com.rensavik.Unity.Converged;
 using Nostromo.Code.Common.Interfaces.UI.ItemWorks.Item;
 using Nostromo.Code.Modules.UI.ItemWorks.ItemInfo.Abstractions;
 using UnityEngine;
 
 namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo {
 
-	internal class ItemInfoUIInvoker : com.rensavik.Unity.Converged.ConvergedMonoBehaviour {
+	internal class ItemInfoUIInvoker : ConvergedMonoBehaviour {
 
 		[SerializeField]
 		private GameObject itemModelProviderGameObject;

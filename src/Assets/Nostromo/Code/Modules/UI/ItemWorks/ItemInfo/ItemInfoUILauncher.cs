@@ -1,11 +1,12 @@
 using System.Collections.Generic;
+using com.rensavik.Unity.Converged;
 using Nostromo.Code.Common.Interfaces.UI.ItemWorks.Item;
 using Nostromo.Code.Modules.UI.ItemWorks.ItemInfo.Abstractions;
 using Nostromo.Code.Modules.UI.Management.Abstractions;
 
 namespace Nostromo.Code.Modules.UI.ItemWorks.ItemInfo {
 
-	internal class ItemInfoUILauncher : com.rensavik.Unity.Converged.ConvergedMonoBehaviour, IItemInfoUI {
+	internal class ItemInfoUILauncher : ConvergedMonoBehaviour, IItemInfoUI {
 
 		private ItemInfoUIBindings bindings;
 		private ItemInfoInner inner;
